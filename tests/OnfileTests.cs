@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The save files, through src/Onfile.cs as My_Control calls it.
+public class OnfileTests
+{
+    readonly string dir = Directory.CreateTempSubdirectory().FullName;
+    readonly Onfile file = new Onfile();
+
+    [Fact]
+    public void LinesAreAppendedAndReadBack()
+    {
+        DateTime saved = DateTime.Now.AddDays(-2);
+        file.CreatFile(dir, "Manuml.txt", "35");
+        file.CreatFile(dir, "Manuml.txt", "7");
+        file.CreatFile(dir, "Time.txt", saved.ToString());
+
+        Assert.Equal(new[] { "35", "7" }, File.ReadAllLines(Path.Combine(dir, "Manuml.txt")));
+        Assert.Equal(35, file.LoadManuml(dir, "Manuml.txt"));
+        Assert.Equal(saved.ToString(), file.loadFile(dir, "Time.txt").ToString());
+        file.DeleteFile(dir, "Manuml.txt");
+        Assert.False(File.Exists(Path.Combine(dir, "Manuml.txt")));
+    }
+
+    [Fact]
+    public void MissingOrBadFilesGiveDefaults()
+    {
+        File.WriteAllText(Path.Combine(dir, "Bad.txt"), "abc\n");
+        File.WriteAllText(Path.Combine(dir, "Empty.txt"), "");
+
+        Assert.Equal(-1, file.LoadManuml(dir, "Missing.txt"));
+        Assert.Equal(-1, file.LoadManuml(dir, "Bad.txt"));
+        Assert.Equal(-1, file.LoadManuml(dir, "Empty.txt"));
+        Assert.InRange(file.loadFile(dir, "Missing.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
+        Assert.InRange(file.loadFile(dir, "Bad.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
+        Assert.InRange(file.loadFile(dir, "Empty.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
+    }
+}
