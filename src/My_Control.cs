@@ -772,7 +772,7 @@ public class My_Control : MonoBehaviour {
         for (j = 0; j < pic.Count; j++) {
             if(pic[j] == Level) {
                 Level = UnityEngine.Random.Range(0, My_Pop.Length);
-                j = 0;
+                j = -1;
             }
         }
 
