@@ -188,6 +188,7 @@ public class My_Control : MonoBehaviour {
 			primaryGame ();
 		}
 		if (M * N == 12 && IsSuccess == false) {
+			DestroyObj ();
 			primaryGame ();
 		}
 		if (M * N == 20 && IsSuccess == true) {
@@ -196,6 +197,7 @@ public class My_Control : MonoBehaviour {
 			intermediateGame ();
 		}
 		if (M * N == 20 && IsSuccess == false) {
+			DestroyObj ();
 			intermediateGame ();
 		}
 		if (M * N == 32 && IsSuccess == true) {
@@ -204,6 +206,7 @@ public class My_Control : MonoBehaviour {
 			expertGame ();
 		}
 		if (M * N == 32 && IsSuccess == false) {
+			DestroyObj ();
 			expertGame ();
 		}
 	}
