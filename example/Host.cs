@@ -28,7 +28,6 @@ public class Host
         // A launch starts with the scripts' statics as a new process has them.
         My_Control.Bstart = My_Control.BgameOver = false;
         My_Control.SelectObj.Clear();
-        AndroidTools.Ispay = false;
 
         new GameObject("sourceonclick").AddComponent<AudioSource>();
         control = new GameObject("My_Control").AddComponent<My_Control>();
