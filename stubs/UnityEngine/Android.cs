@@ -20,8 +20,9 @@ namespace UnityEngine
             string target = (string)args[3], method = (string)args[4], result = answer;
             Player.messages.Enqueue(() =>
             {
-                foreach (Component part in GameObject.Find(target)?.components ?? new System.Collections.Generic.List<Component>())
-                    Player.Call(part, method, result);
+                GameObject receiver = GameObject.Find(target);
+                if (receiver != null)
+                    foreach (Component part in receiver.components) Player.Call(part, method, result);
             });
         }
     }

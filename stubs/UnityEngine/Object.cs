@@ -106,8 +106,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         Transform parent;
-        public Vector3 localPosition;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        public Vector3 localPosition, localScale;
 
         public void SetParent(Transform parent)
         {
