@@ -97,8 +97,9 @@ public class Host
                 missing = Click(GameObject.Find(words[1]), words[1]);
                 break;
             case ("tile", 3):
+                int i = int.Parse(words[1]), j = int.Parse(words[2]);
                 missing = Click(control.Instobj.Find(tile => tile.activeSelf
-                    && tile.GetComponent<MySelf_Pos>().i == int.Parse(words[1]) && tile.GetComponent<MySelf_Pos>().j == int.Parse(words[2])), command);
+                    && tile.GetComponent<MySelf_Pos>().i == i && tile.GetComponent<MySelf_Pos>().j == j), command);
                 break;
             case ("wait", 2):
                 frames = (int)Math.Round(double.Parse(words[1], CultureInfo.InvariantCulture) / Step);
