@@ -72,9 +72,9 @@ public class Onfile  {
           string line;
 
           line = sr.ReadLine();
-          // A line not matching the numeric pattern gives -1 instead of being parsed.
+          // A line not matching the numeric pattern, or not an int (a decimal, too large), gives -1.
           if(line != null && Regex.IsMatch(line, @"^[-]?\d+[.]?\d*$")){
-              manual = int.Parse(line);
+              if(!int.TryParse(line, out manual)) manual = -1;
           }else{
               manual = -1;
           }

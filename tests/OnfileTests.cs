@@ -28,10 +28,14 @@ public class OnfileTests
     {
         File.WriteAllText(Path.Combine(dir, "Bad.txt"), "abc\n");
         File.WriteAllText(Path.Combine(dir, "Empty.txt"), "");
+        File.WriteAllText(Path.Combine(dir, "Decimal.txt"), "12.5\n");
+        File.WriteAllText(Path.Combine(dir, "Large.txt"), "99999999999\n");
 
         Assert.Equal(-1, file.LoadManuml(dir, "Missing.txt"));
         Assert.Equal(-1, file.LoadManuml(dir, "Bad.txt"));
         Assert.Equal(-1, file.LoadManuml(dir, "Empty.txt"));
+        Assert.Equal(-1, file.LoadManuml(dir, "Decimal.txt"));
+        Assert.Equal(-1, file.LoadManuml(dir, "Large.txt"));
         Assert.InRange(file.loadFile(dir, "Missing.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
         Assert.InRange(file.loadFile(dir, "Bad.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
         Assert.InRange(file.loadFile(dir, "Empty.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
