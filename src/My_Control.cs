@@ -18,7 +18,10 @@ public class My_Control : MonoBehaviour {
 
 		lasttime = StremFlie.loadFile(Application.persistentDataPath, "Time.txt");
 		StremFlie.DeleteFile(Application.persistentDataPath,"Time.txt");
-		HP += ((int)(System.DateTime.Now.ToLocalTime() - lasttime).TotalMinutes / 15) * 10;
+		if (HP < 50) {
+			HP += ((int)(System.DateTime.Now.ToLocalTime() - lasttime).TotalMinutes / 15) * 10;
+			if (HP > 50) HP = 50;
+		}
 		timing = ((int)(System.DateTime.Now.ToLocalTime() - lasttime).TotalMinutes % 15) * 60;
 
 		Daoju_1 = StremFlie.LoadManuml(Application.persistentDataPath, "Daoju_1.txt");
@@ -28,6 +31,12 @@ public class My_Control : MonoBehaviour {
 
 		if(Daoju_1 < 0) Daoju_1 = 1;
 		if(Daoju_2 < 0) Daoju_2 = 1;
+
+		// 读取后立即写回，未经退出对话框关闭时也不丢失
+		StremFlie.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
+		StremFlie.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
+		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
+		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
 
 		if(Daoju_1 == 2) button1.GetComponent<Image>().color = Color.gray;
 		if(Daoju_2 == 2) button2.GetComponent<Image>().color = Color.gray;
@@ -146,6 +155,8 @@ public class My_Control : MonoBehaviour {
 	void YesTo(){
 		StremFlie.DeleteFile(Application.persistentDataPath,"Time.txt");
 		StremFlie.DeleteFile(Application.persistentDataPath,"Manuml.txt");
+		StremFlie.DeleteFile(Application.persistentDataPath,"Daoju_1.txt");
+		StremFlie.DeleteFile(Application.persistentDataPath,"Daoju_2.txt");
 		StremFlie.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
 		StremFlie.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
 		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());

@@ -12,7 +12,7 @@ public class JobTests : Play
     const string ModeSelect = "panels: ExitButton returnButton PauseButton Page1 ModeSelect_UI";
 
     [Fact]
-    public void LaunchReadsBackAndDeletesTheSaveFiles()
+    public void LaunchReadsBackAndRewritesTheSaveFiles()
     {
         Assert.Contains("HP_show: 50\n", Launch());
         Save("Manuml.txt", "abc");
@@ -24,9 +24,20 @@ public class JobTests : Play
         string screen = Launch();
         Assert.Contains("HP_show: 40\n", screen);
         Assert.Contains("DaoJiShi_show: 29分0秒\n", screen);
-        Assert.Empty(Directory.GetFiles(dir));
         Assert.Equal(Color.gray, GameObject.Find("Shop2").GetComponent<Image>().color);
         Assert.NotEqual(Color.gray, GameObject.Find("Shop1").GetComponent<Image>().color);
+
+        // Closed without the exit dialog: the next launch still has them.
+        Assert.Contains("HP_show: 40\n", Launch());
+        Assert.Equal(Color.gray, GameObject.Find("Shop2").GetComponent<Image>().color);
+
+        // Time away fills HP up to 50 at most, and takes none of a bought surplus.
+        foreach ((string saved, string shown) in new[] { ("45", "50"), ("61", "61") })
+        {
+            Save("Manuml.txt", saved);
+            Save("Time.txt", DateTime.Now.AddMinutes(-31).ToString());
+            Assert.Contains("HP_show: " + shown + "\n", Launch());
+        }
     }
 
     [Fact]
