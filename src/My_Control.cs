@@ -762,7 +762,7 @@ public class My_Control : MonoBehaviour {
     public int rang(int i,int j) {
 
         if (isCut) {
-            int rs = UnityEngine.Random.Range(0, pic.Count - 1);
+            int rs = UnityEngine.Random.Range(0, pic.Count);
             Level = pic[rs];
 
             Num--;
@@ -770,7 +770,7 @@ public class My_Control : MonoBehaviour {
             return Level;
         }
         if (Num + pic.Count == M * N) {
-            int rs = UnityEngine.Random.Range(0, pic.Count - 1);
+            int rs = UnityEngine.Random.Range(0, pic.Count);
             Level = pic[rs];
 
             Num--;
