@@ -816,6 +816,7 @@ public class My_Control : MonoBehaviour {
 		pic.Clear ();
 		Instobj.Clear ();
 		SelectObj.Clear ();
+		fanpai = 0;
 	}
 
 	void Same(){
@@ -839,8 +840,10 @@ public class My_Control : MonoBehaviour {
 				SelectObj.RemoveAt (0);
 
 			} else {
-				Texiao.clip = Nopass;
-				Texiao.Play ();
+				if (fanpai == 0) {
+					Texiao.clip = Nopass;
+					Texiao.Play ();
+				}
 
 				fanpai += Time.deltaTime;
 				if (fanpai > 0.8f) {
