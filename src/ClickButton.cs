@@ -8,9 +8,9 @@ public class ClickButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		click= GameObject.Find("sourceonclick").GetComponent<AudioSource>();
-		my.GetComponent<Button>().onClick.AddListener(bbb);
+		my.GetComponent<Button>().onClick.AddListener(OnClick);
 	}
-	void bbb() {
+	void OnClick() {
 		if (My_Control.Bstart) {
 
 			click.Play();
