@@ -11,32 +11,32 @@ using UnityEngine.Events;
 public class My_Control : MonoBehaviour {
      
 	void Awake(){
-		StremFlie = new Onfile();
-		HP = StremFlie.LoadManuml(Application.persistentDataPath, "Manuml.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Manuml.txt");
+		StreamFile = new Onfile();
+		HP = StreamFile.LoadManuml(Application.persistentDataPath, "Manuml.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Manuml.txt");
 		if(HP < 0) HP = 50;
 
-		lasttime = StremFlie.loadFile(Application.persistentDataPath, "Time.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Time.txt");
+		lasttime = StreamFile.loadFile(Application.persistentDataPath, "Time.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Time.txt");
 		if (HP < 50) {
 			HP += ((int)(System.DateTime.Now.ToLocalTime() - lasttime).TotalMinutes / 15) * 10;
 			if (HP > 50) HP = 50;
 		}
 		timing = ((int)(System.DateTime.Now.ToLocalTime() - lasttime).TotalMinutes % 15) * 60;
 
-		Daoju_1 = StremFlie.LoadManuml(Application.persistentDataPath, "Daoju_1.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Daoju_1.txt");
-		Daoju_2 = StremFlie.LoadManuml(Application.persistentDataPath, "Daoju_2.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Daoju_2.txt");
+		Daoju_1 = StreamFile.LoadManuml(Application.persistentDataPath, "Daoju_1.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Daoju_1.txt");
+		Daoju_2 = StreamFile.LoadManuml(Application.persistentDataPath, "Daoju_2.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Daoju_2.txt");
 
 		if(Daoju_1 < 0) Daoju_1 = 1;
 		if(Daoju_2 < 0) Daoju_2 = 1;
 
 		// 读取后立即写回，未经退出对话框关闭时也不丢失
-		StremFlie.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
-		StremFlie.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
-		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
-		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
 
 		if(Daoju_1 == 2) button1.GetComponent<Image>().color = Color.gray;
 		if(Daoju_2 == 2) button2.GetComponent<Image>().color = Color.gray;
@@ -153,14 +153,14 @@ public class My_Control : MonoBehaviour {
 
 	// 退出层s-------------------------------------------
 	void YesTo(){
-		StremFlie.DeleteFile(Application.persistentDataPath,"Time.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Manuml.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Daoju_1.txt");
-		StremFlie.DeleteFile(Application.persistentDataPath,"Daoju_2.txt");
-		StremFlie.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
-		StremFlie.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
-		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
-		StremFlie.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
+		StreamFile.DeleteFile(Application.persistentDataPath,"Time.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Manuml.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Daoju_1.txt");
+		StreamFile.DeleteFile(Application.persistentDataPath,"Daoju_2.txt");
+		StreamFile.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
+		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
 
 		Application.Quit ();
 	}
@@ -423,7 +423,7 @@ public class My_Control : MonoBehaviour {
 	private List<UnityAction> OnButtonClick = new List<UnityAction>();
 
 
-	private Onfile StremFlie;		// 存储文件的对象
+	private Onfile StreamFile;		// 存储文件的对象
 	private System.DateTime lasttime;
 
 
