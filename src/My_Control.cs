@@ -84,7 +84,7 @@ public class My_Control : MonoBehaviour {
 
 	void Start () {
 //		不存在的键时，返回默认的值
-		highscore_chuji = PlayerPrefs.GetInt(HighScore_chji);
+		highscore_chuji = PlayerPrefs.GetInt(HighScore_chuji);
 		highscore_zhongji = PlayerPrefs.GetInt(HighScore_zhongji);
 		highscore_gaoji = PlayerPrefs.GetInt(HighScore_gaoji);
         AndroidTools.Ispay = true;
@@ -307,8 +307,8 @@ public class My_Control : MonoBehaviour {
 	}
 
 	void GetIntFen(){
-		if (M * N == 12 && EveryScore > PlayerPrefs.GetInt (HighScore_chji)) {
-			PlayerPrefs.SetInt (HighScore_chji, EveryScore);
+		if (M * N == 12 && EveryScore > PlayerPrefs.GetInt (HighScore_chuji)) {
+			PlayerPrefs.SetInt (HighScore_chuji, EveryScore);
 
 			highscore_chuji = EveryScore;
 			bHighScore = true;
@@ -578,7 +578,7 @@ public class My_Control : MonoBehaviour {
 		ExitButton.SetActive (true);
 	}
 
-    private const string HighScore_chji = "highscore_chuji0";
+    private const string HighScore_chuji = "highscore_chuji0";
     private const string HighScore_zhongji = "highscore_zhongji0";
     private const string HighScore_gaoji = "highscore_gaoji0";
 
