@@ -616,8 +616,7 @@ public class My_Control : MonoBehaviour {
         for (int i = 0; i < M; i++){
             for (int j = 0; j < N; j++){
 				My_Vect[i, j] = new Vector3(i*180, j*180, 0);		// 初始化坐标数据
-				int X = rang(i, j);
-                My_At[i, j] = Clon(X, My_Vect[i, j]);				// 实例化My_At对象
+                My_At[i, j] = Clon(rang(i, j), My_Vect[i, j]);				// 实例化My_At对象
 
 				My_At[i, j].transform.SetParent(My_parent);			// 设置父对象
 				My_At[i, j].transform.localPosition = My_Vect[i, j];// 位置
@@ -659,8 +658,7 @@ public class My_Control : MonoBehaviour {
 		for (int i = 0; i < M; i++){
 			for (int j = 0; j < N; j++){
 				My_Vect[i,j] = new Vector3 (i*180,j*150,0);		// 初始化坐标数据
-				int X = rang (i, j);
-				My_At[i,j] = Clon (X,My_Vect[i,j]);				// 实例化My_At对象
+				My_At[i,j] = Clon (rang (i, j),My_Vect[i,j]);				// 实例化My_At对象
 
 				My_At[i,j].transform.SetParent (My_parent);			// 设置父对象
 				My_At[i,j].transform.localPosition = My_Vect[i,j];	// 位置
@@ -703,8 +701,7 @@ public class My_Control : MonoBehaviour {
 		for (int i = 0; i < M; i++){
 			for (int j = 0; j < N; j++){
 				My_Vect[i,j] = new Vector3 (i*180,j*130,0);		// 初始化坐标数据
-				int X = rang (i, j);
-				My_At[i,j] = Clon (X,My_Vect[i,j]);				// 实例化My_At对象
+				My_At[i,j] = Clon (rang (i, j),My_Vect[i,j]);				// 实例化My_At对象
 
 				My_At[i,j].transform.SetParent (My_parent);			// 设置父对象
 				My_At[i,j].transform.localPosition = My_Vect[i,j];	// 位置
@@ -918,9 +915,7 @@ public class My_Control : MonoBehaviour {
                 jishi = 0;
             }
 
-            float time_temp = ResidueTime / FullTime;	//计时
-
-            TimeShow.fillAmount = time_temp;
+            TimeShow.fillAmount = ResidueTime / FullTime;	//计时
             if(TimeShow.fillAmount == 0){
                 BgameOver = true;
             }

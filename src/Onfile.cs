@@ -37,8 +37,7 @@ public class Onfile  {
            {
                 sr = File.OpenText(path+"/"+name);
            }catch{
-               DateTime time = DateTime.Now;
-               return time.ToLocalTime();
+               return DateTime.Now.ToLocalTime();
            }
           string line;
       
@@ -46,8 +45,7 @@ public class Onfile  {
           sr.Close();
           sr.Dispose();
           if(line == null){
-              DateTime time = DateTime.Now;
-               return time.ToLocalTime();
+               return DateTime.Now.ToLocalTime();
           }
           // The trial parse turns bad text into the current time instead of an exception.
           try{
