@@ -343,7 +343,7 @@ public class My_Control : MonoBehaviour {
 	private GameObject[,] My_At;		// 实例化的数组
 
 	private int Num;
-	private int Level;
+	private int Kind;
 	private int Score_chuji;
 	private int Score_zhongji;
 	private int Score_gaoji;
@@ -760,36 +760,36 @@ public class My_Control : MonoBehaviour {
 
         if (isCut) {
             int rs = UnityEngine.Random.Range(0, pic.Count);
-            Level = pic[rs];
+            Kind = pic[rs];
 
             Num--;
             pic.RemoveAt(rs);
-            return Level;
+            return Kind;
         }
         if (Num + pic.Count == M * N) {
             int rs = UnityEngine.Random.Range(0, pic.Count);
-            Level = pic[rs];
+            Kind = pic[rs];
 
             Num--;
             pic.RemoveAt(rs);
             isCut = true;
-            return Level;
+            return Kind;
         }
 
         Num++;
 
-        Level = UnityEngine.Random.Range(0, My_Pop.Length);
+        Kind = UnityEngine.Random.Range(0, My_Pop.Length);
 
         for (j = 0; j < pic.Count; j++) {
-            if(pic[j] == Level) {
-                Level = UnityEngine.Random.Range(0, My_Pop.Length);
+            if(pic[j] == Kind) {
+                Kind = UnityEngine.Random.Range(0, My_Pop.Length);
                 j = -1;
             }
         }
 
-        pic.Add(Level);
+        pic.Add(Kind);
 
-        return Level;
+        return Kind;
         
     }
     public GameObject Clon(int R, Vector3 Pos) {
