@@ -16,7 +16,7 @@ public class My_Control : MonoBehaviour {
 		StreamFile.DeleteFile(Application.persistentDataPath,"Manuml.txt");
 		if(HP < 0) HP = 50;
 
-		lasttime = StreamFile.loadFile(Application.persistentDataPath, "Time.txt");
+		lasttime = StreamFile.LoadTime(Application.persistentDataPath, "Time.txt");
 		StreamFile.DeleteFile(Application.persistentDataPath,"Time.txt");
 		if (HP < 50) {
 			HP += ((int)(System.DateTime.Now.ToLocalTime() - lasttime).TotalMinutes / 15) * 10;
@@ -33,10 +33,10 @@ public class My_Control : MonoBehaviour {
 		if(Daoju_2 < 0) Daoju_2 = 1;
 
 		// 读取后立即写回，未经退出对话框关闭时也不丢失
-		StreamFile.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
-		StreamFile.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
-		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
-		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
 
 		if(Daoju_1 == 2) button1.GetComponent<Image>().color = Color.gray;
 		if(Daoju_2 == 2) button2.GetComponent<Image>().color = Color.gray;
@@ -157,10 +157,10 @@ public class My_Control : MonoBehaviour {
 		StreamFile.DeleteFile(Application.persistentDataPath,"Manuml.txt");
 		StreamFile.DeleteFile(Application.persistentDataPath,"Daoju_1.txt");
 		StreamFile.DeleteFile(Application.persistentDataPath,"Daoju_2.txt");
-		StreamFile.CreatFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
-		StreamFile.CreatFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
-		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
-		StreamFile.CreatFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Time.txt", System.DateTime.Now.ToLocalTime().ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Manuml.txt", HP.ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Daoju_1.txt", Daoju_1.ToString());
+		StreamFile.CreateFile (Application.persistentDataPath, "Daoju_2.txt", Daoju_2.ToString());
 
 		Application.Quit ();
 	}

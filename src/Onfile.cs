@@ -14,7 +14,7 @@ public class Onfile  {
     /// Appends info as one line, creating the file first if absent, so repeated calls accumulate
     /// lines.
     /// </summary>
-    public void CreatFile(string path,string name ,string info){
+    public void CreateFile(string path,string name ,string info){
      StreamWriter sw;
      FileInfo ti=new FileInfo(path+"/"+name);
      if(!ti.Exists){
@@ -31,7 +31,7 @@ public class Onfile  {
    /// Only the first line is read; a missing or unreadable file, an empty file or text that does
    /// not parse as a date all give the current time.
    /// </summary>
-   public DateTime loadFile(string path, string name){
+   public DateTime LoadTime(string path, string name){
         StreamReader sr = null;
            try
            {

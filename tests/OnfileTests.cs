@@ -12,13 +12,13 @@ public class OnfileTests
     public void LinesAreAppendedAndReadBack()
     {
         DateTime saved = DateTime.Now.AddDays(-2);
-        file.CreatFile(dir, "Manuml.txt", "35");
-        file.CreatFile(dir, "Manuml.txt", "7");
-        file.CreatFile(dir, "Time.txt", saved.ToString());
+        file.CreateFile(dir, "Manuml.txt", "35");
+        file.CreateFile(dir, "Manuml.txt", "7");
+        file.CreateFile(dir, "Time.txt", saved.ToString());
 
         Assert.Equal(new[] { "35", "7" }, File.ReadAllLines(Path.Combine(dir, "Manuml.txt")));
         Assert.Equal(35, file.LoadManuml(dir, "Manuml.txt"));
-        Assert.Equal(saved.ToString(), file.loadFile(dir, "Time.txt").ToString());
+        Assert.Equal(saved.ToString(), file.LoadTime(dir, "Time.txt").ToString());
         file.DeleteFile(dir, "Manuml.txt");
         Assert.False(File.Exists(Path.Combine(dir, "Manuml.txt")));
     }
@@ -36,8 +36,8 @@ public class OnfileTests
         Assert.Equal(-1, file.LoadManuml(dir, "Empty.txt"));
         Assert.Equal(-1, file.LoadManuml(dir, "Decimal.txt"));
         Assert.Equal(-1, file.LoadManuml(dir, "Large.txt"));
-        Assert.InRange(file.loadFile(dir, "Missing.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
-        Assert.InRange(file.loadFile(dir, "Bad.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
-        Assert.InRange(file.loadFile(dir, "Empty.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
+        Assert.InRange(file.LoadTime(dir, "Missing.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
+        Assert.InRange(file.LoadTime(dir, "Bad.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
+        Assert.InRange(file.LoadTime(dir, "Empty.txt"), DateTime.Now.AddMinutes(-1), DateTime.Now);
     }
 }
